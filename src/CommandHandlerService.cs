@@ -1,0 +1,9 @@
+namespace UIFrameworkServices
+{
+  /// <summary>
+  /// Service to handle commands
+  /// </summary>
+  public class CommandHandlerService
+  {
+  }
+}

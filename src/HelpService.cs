@@ -1,0 +1,11 @@
+namespace UIFrameworkServices
+{
+  ///
+  ///<summary>
+  /// Contains methods to communicate with the Help UI.
+  ///</summary>
+  
+  public class HelpService
+  {
+  }
+}

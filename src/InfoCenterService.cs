@@ -1,0 +1,12 @@
+using System.Windows;
+namespace UIFrameworkServices
+{
+  ///
+  ///<summary>
+  /// Service to get info in the InfoCenter
+  ///</summary>
+  public class InfoCenterService
+  {
+
+  }
+}

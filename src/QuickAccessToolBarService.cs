@@ -1,0 +1,13 @@
+using System.Windows;
+
+namespace UIFrameworkServices
+{
+  ///
+  ///<summary>
+  /// Service that manages the quick access toolbar
+  ///</summary>
+  
+  public class QuickAccessToolBarService
+  {
+  }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Runtime.ExceptionServices;
+
+namespace UIFrameworkServices
+{
+    public partial class WebServiceWrapper : IDisposable
+    {
+        /// <summary>
+        /// Shared single instance; createInstance is not locked, so concurrent first calls can each
+        /// construct one.
+        /// </summary>
+        private static WebServiceWrapper m_instance;
+
+        private unsafe WebServiceWrapperImp* m_webServiceImp;
+
+        public static WebServiceWrapper createInstance()
+        {
+            if (m_instance == null)
+            {
+                m_instance = new WebServiceWrapper();
+            }
+            return m_instance;
+        }
+
+        /// <summary>
+        /// KeepAlive stops the wrapper being finalized, and its native pointer released, while the
+        /// native call runs.
+        /// </summary>
+        public unsafe void initializeWebServicesUI()
+        {
+            NativeModule.initializeWebServicesUI(m_webServiceImp);
+            GC.KeepAlive(this);
+        }
+
+        public unsafe void initializeLoginButton()
+        {
+            NativeModule.initializeLoginButton(m_webServiceImp);
+            GC.KeepAlive(this);
+        }
+
+        private void FinalizeNative()
+        {
+            ReleaseNative();
+        }
+
+        /// <summary>
+        /// Both branches release the native object, so disposing and finalizing clean up the same
+        /// way.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose(bool A_0)
+        {
+            if (A_0)
+            {
+                ReleaseNative();
+            }
+            else
+            {
+                ReleaseNative();
+            }
+        }
+
+        /// <summary>
+        /// Suppressing finalization after release keeps the native object from being released a
+        /// second time by the finalizer.
+        /// </summary>
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+            GC.KeepAlive(this);
+        }
+    }
+}
