@@ -19,6 +19,13 @@ namespace UIFrameworkServices
       GC.KeepAlive(this);
     }
 
+    /// <summary>Constructor</summary>
+    /// <param name="e">The native exception whose message this one carries. </param>
+    public unsafe RevitApplicationException(ApplicationException * e)
+                : base(new string(WString_c_str(ApplicationException_getMessage(e))))
+    {
+    }
+
     #endregion // Public Interface
   }
 

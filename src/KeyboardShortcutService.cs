@@ -1,5 +1,15 @@
 namespace UIFrameworkServices
 {
+  /// <summary>
+  /// Where a keyboard shortcut comes from.
+  /// </summary>
+  public enum StType { ContextualTab, RevitAPI }
+
+  /// <summary>
+  /// The category of command a keyboard shortcut runs.
+  /// </summary>
+  public enum ShortcutType { Ribbon, ExternalCommand, Unknown }
+
   public class KeyboardShortcutService
   {
     /// <summary>

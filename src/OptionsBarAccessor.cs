@@ -47,6 +47,14 @@ namespace UIFrameworkServices
       private WPFCollectionParameterAccess m_pAccess;
     }
 
+    /// <summary>
+    /// Marks whether the parameter text is being set; SettingTextPropertyFlagger sets and clears it.
+    /// </summary>
+    internal void setSettingTextFlag(bool bSettingText)
+    {
+      m_bSettingText = bSettingText;
+    }
+
     ///
     ///<summary>
     /// Vanilla constructor

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using System.Collections.Specialized;
 using System.Collections.ObjectModel;
 
-using CSharpUtilities;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
 
@@ -106,6 +105,14 @@ namespace UIFrameworkServices
         }
         return (bool)m_showImage; 
       }
+    }
+
+    /// <summary>
+    /// Two items are equal when the other is not null and holds an equal value.
+    /// </summary>
+    public bool Equals(WPFCollectionParameterItem other)
+    {
+      return other != null && object.Equals(value, other.value);
     }
 
     public ImageSource Image

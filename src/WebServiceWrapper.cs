@@ -13,6 +13,14 @@ namespace UIFrameworkServices
 
         private unsafe WebServiceWrapperImp* m_webServiceImp;
 
+        /// <summary>
+        /// Creates the native half; only createInstance makes a wrapper.
+        /// </summary>
+        private unsafe WebServiceWrapper()
+        {
+            m_webServiceImp = NativeModule.WebServiceWrapperImp_create();
+        }
+
         public static WebServiceWrapper createInstance()
         {
             if (m_instance == null)
@@ -36,6 +44,18 @@ namespace UIFrameworkServices
         {
             NativeModule.initializeLoginButton(m_webServiceImp);
             GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Frees the native half once; later calls find the pointer null and do nothing.
+        /// </summary>
+        private unsafe void ReleaseNative()
+        {
+            if (m_webServiceImp != null)
+            {
+                NativeModule.WebServiceWrapperImp_delete(m_webServiceImp);
+                m_webServiceImp = null;
+            }
         }
 
         private void FinalizeNative()
