@@ -63,6 +63,35 @@ namespace UIFrameworkServices
     public WPFCollectionParameterAccess(System.String key, System.String paramIdStr) : base(key, paramIdStr)
     {
       m_items = new WPFCollectionParameterItemCollection();
+      initialize();
+    }
+
+    /// <summary>
+    /// Rebuilds the items from the provider's parameter and selects the one holding its value;
+    /// with no provider or parameter the items stay as they are.
+    /// </summary>
+    protected override void initialize()
+    {
+      ProviderParameter param = getParameter();
+      if (null == param)
+        return;
+
+      var items = new System.Collections.Generic.List<WPFCollectionParameterItem>();
+      bool bHasNestedParameters = false;
+      WPFCollectionParameterItem current = null;
+      foreach (ProviderItem providerItem in param.Items)
+      {
+        WPFCollectionParameterItem item = providerItem.NestedProviderKey == null
+          ? new WPFCollectionParameterItem(providerItem.Value)
+          : new WPFCollectionParameterItem(providerItem.Value, providerItem.NestedProviderKey);
+        item.Text = providerItem.Text;
+        bHasNestedParameters |= providerItem.NestedProviderKey != null;
+        if (providerItem.Value == param.Value)
+          current = item;
+        items.Add(item);
+      }
+      m_items.replaceItems(items, bHasNestedParameters);
+      m_current = current;
     }
 
     ///

@@ -25,6 +25,14 @@ namespace UIFrameworkServices
       Value = value;
     }
 
+    /// <summary>
+    /// An item whose group and icon settings are read from the nested parameters of a provider.
+    /// </summary>
+    public WPFCollectionParameterItem(long value, string nestedProviderKey) : this(value)
+    {
+      m_nestedParams = new NestedParameterLookUp(nestedProviderKey);
+    }
+
     private void releaseResources()
     {
       if (m_nestedParams != null)
@@ -225,6 +233,21 @@ namespace UIFrameworkServices
     public bool hasNestedParameters()
     {
       return m_bHasNestedParameters;
+    }
+
+    /// <summary>
+    /// Replaces all items in one bulk scope, so listeners see a single Reset. The old items are
+    /// cleared, and disposed if they had nested parameters, before the flag takes its new value.
+    /// </summary>
+    public void replaceItems(System.Collections.Generic.IEnumerable<WPFCollectionParameterItem> items, bool bHasNestedParameters)
+    {
+      using (new BulkCollectionModifyScope(this))
+      {
+        Clear();
+        m_bHasNestedParameters = bHasNestedParameters;
+        foreach (WPFCollectionParameterItem item in items)
+          Add(item);
+      }
     }
 
     /// <summary>

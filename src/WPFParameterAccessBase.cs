@@ -91,7 +91,10 @@ namespace UIFrameworkServices
       return ParametersProvider_find(m_providerKey);
     }
 
-    private unsafe ProviderParameter getParameter()
+    /// <summary>
+    /// The provider's parameter as it is now, or null when the provider or parameter is missing.
+    /// </summary>
+    protected unsafe ProviderParameter getParameter()
     {
       ParametersProvider * pProvider = getProvider();
       return null == pProvider ? null : ParametersProvider_getParameter(pProvider, m_paramId);
