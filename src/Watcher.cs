@@ -23,6 +23,14 @@ namespace UIFrameworkServices
         private DateTime mFileModifiedTime;
         private EventFileChangedInternalDelegate mDelegateInst = null;
 
+        //
+        // Watches the notification file of the given native wrapper
+        unsafe public Watcher(WebServiceWrapperImp* pWrapper)
+        {
+            mpWrapper = pWrapper;
+            mDelegateInst = new EventFileChangedInternalDelegate(NotificationFileChanged);
+        }
+
         // 
         // This member starts watching the notification file of this instance
         unsafe public void startWatching()
@@ -105,8 +113,7 @@ namespace UIFrameworkServices
         private void PostNotification(System.Object source, FileSystemEventArgs e)
         {
             // Only one notification is queued at a time; further changes are dropped while this
-            // flag is set. Nothing shown here resets it, so after the first post later changes
-            // never reach the dispatcher.
+            // flag is set. NotificationFileChanged clears it once the posted one has run.
             if (mbNotificationInQueue == false)
             {
                 mbNotificationInQueue = true;
@@ -116,6 +123,21 @@ namespace UIFrameworkServices
                 // FileSystemWatcher raises Changed on a worker thread, so the handler is
                 // marshalled to this object's dispatcher thread.
                 Dispatcher.BeginInvoke((EventFileChangedInternalDelegate)mDelegateInst, DispatcherPriority.Normal, vxParamList); 
+            }
+        }
+
+        //
+        // Runs on the dispatcher thread for a posted notification: lets later changes post
+        //  again, and tells the wrapper only when the file's last write time has moved.
+        unsafe private void NotificationFileChanged(System.Object source, FileSystemEventArgs e)
+        {
+            mbNotificationInQueue = false;
+
+            DateTime modifiedTime = File.GetLastWriteTime(e.FullPath);
+            if (modifiedTime != mFileModifiedTime)
+            {
+                mFileModifiedTime = modifiedTime;
+                Webs.WebServiceWrapperImp_notificationFileChanged(mpWrapper);
             }
         }
 

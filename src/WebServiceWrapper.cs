@@ -13,12 +13,16 @@ namespace UIFrameworkServices
 
         private unsafe WebServiceWrapperImp* m_webServiceImp;
 
+        private Watcher m_watcher;
+
         /// <summary>
         /// Creates the native half; only createInstance makes a wrapper.
         /// </summary>
         private unsafe WebServiceWrapper()
         {
             m_webServiceImp = NativeModule.WebServiceWrapperImp_create();
+            m_watcher = new Watcher(m_webServiceImp);
+            m_watcher.startWatching();
         }
 
         public static WebServiceWrapper createInstance()
@@ -47,12 +51,14 @@ namespace UIFrameworkServices
         }
 
         /// <summary>
-        /// Frees the native half once; later calls find the pointer null and do nothing.
+        /// Stops the watcher, then frees the native half once; later calls find the pointer null and
+        /// do nothing.
         /// </summary>
         private unsafe void ReleaseNative()
         {
             if (m_webServiceImp != null)
             {
+                m_watcher.stopWatching();
                 NativeModule.WebServiceWrapperImp_delete(m_webServiceImp);
                 m_webServiceImp = null;
             }
