@@ -31,19 +31,15 @@ namespace UIFrameworkServices.Tests
     [Fact]
     public void DebugSwitchesAndDesignOptionsForwardTheHostState()
     {
-      NativeModule.AllowInHouseFunctions = true;
-      NativeModule.ForceOldStartPage = false;
-      NativeModule.CurrentOptions->DesignOptionsEnabled = true;
-      Assert.True(DebugModeService.allowInHouseFunctions());
-      Assert.False(DebugModeService.forceOldStartupPage());
-      Assert.True(DesignOptionService.isDesignOptionsEnabled());
-
-      NativeModule.AllowInHouseFunctions = false;
-      NativeModule.ForceOldStartPage = true;
-      NativeModule.CurrentOptions->DesignOptionsEnabled = false;
-      Assert.False(DebugModeService.allowInHouseFunctions());
-      Assert.True(DebugModeService.forceOldStartupPage());
-      Assert.False(DesignOptionService.isDesignOptionsEnabled());
+      foreach (bool on in new[] { true, false })
+      {
+        NativeModule.AllowInHouseFunctions = on;
+        NativeModule.ForceOldStartPage = !on;
+        NativeModule.CurrentOptions->DesignOptionsEnabled = on;
+        Assert.Equal(on, DebugModeService.allowInHouseFunctions());
+        Assert.Equal(!on, DebugModeService.forceOldStartupPage());
+        Assert.Equal(on, DesignOptionService.isDesignOptionsEnabled());
+      }
     }
 
     [Fact]
