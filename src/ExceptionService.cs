@@ -10,9 +10,9 @@ namespace UIFrameworkServices
     #region Public Interface
 
     /// <summary>Constructor</summary>
-    /// <param name="A_0">The parent. </param>
-    public RevitApplicationException(RevitApplicationException A_0)
-                : base(A_0.Message)
+    /// <param name="parent">The parent. </param>
+    public RevitApplicationException(RevitApplicationException parent)
+                : base(parent.Message)
     {
       // Only the message is carried over; the inner exception and stack of the argument are not
       // kept.

@@ -29,9 +29,9 @@ namespace UIFrameworkServices
       /// Only the explicit Dispose path clears the flag; the finalizer path leaves the accessor
       /// untouched.
       /// </summary>
-      protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+      protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
       {
-        if (A_0)
+        if (disposing)
         {
           m_pAccess.m_bSettingText = false;
         }
@@ -100,9 +100,9 @@ namespace UIFrameworkServices
     ///</summary>
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         try
         {

@@ -21,9 +21,9 @@ namespace UIFrameworkServices
 			m_pAccess.setSettingTextFlag(false);
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				m_pAccess.setSettingTextFlag(false);
 			}

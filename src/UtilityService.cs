@@ -17,9 +17,9 @@ namespace UIFrameworkServices
         /// <summary>
         /// Writes through the writable options object, unlike the getters that read getOptions.
         /// </summary>
-        public static unsafe bool setMaximized(bool A_0)
+        public static unsafe bool setMaximized(bool maximized)
         {
-            return NativeModule.setMaximized(NativeModule.getOptionsForWrite(), A_0);
+            return NativeModule.setMaximized(NativeModule.getOptionsForWrite(), maximized);
         }
 
         /// <summary>

@@ -150,9 +150,9 @@ namespace UIFrameworkServices
       }
     }
 
-    protected virtual void Dispose(bool A_0)
+    protected virtual void Dispose(bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         severConnections();
       }
