@@ -31,7 +31,7 @@ namespace UIFrameworkServices
       }
       else
       {
-        NestedParameterLookUp_Dispose_2();
+        NestedParameterLookUp_Finalize();
       }
     }
 
@@ -52,7 +52,7 @@ namespace UIFrameworkServices
       GC.KeepAlive(this);
     }
 
-    unsafe void NestedParameterLookUp_Dispose_2()
+    unsafe void NestedParameterLookUp_Finalize()
     {
     }
 
@@ -133,7 +133,7 @@ namespace UIFrameworkServices
       {
         try
         {
-          FakeNestedParameterLookUp_Dispose_2();
+          FakeNestedParameterLookUp_Finalize();
         }
         finally
         {
@@ -148,7 +148,7 @@ namespace UIFrameworkServices
       clearAccessors();
     }
 
-    unsafe void FakeNestedParameterLookUp_Dispose_2()
+    unsafe void FakeNestedParameterLookUp_Finalize()
     {
     }
 

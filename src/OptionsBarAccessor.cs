@@ -117,7 +117,7 @@ namespace UIFrameworkServices
       {
         try
         {
-          WPFCollectionParameterAccess_Dispose_2();
+          WPFCollectionParameterAccess_Finalize();
         }
         finally
         {
@@ -131,7 +131,7 @@ namespace UIFrameworkServices
       m_items.Clear();
     }
 
-    unsafe void WPFCollectionParameterAccess_Dispose_2()
+    unsafe void WPFCollectionParameterAccess_Finalize()
     {
     }
 

@@ -82,7 +82,7 @@ namespace UIFrameworkServices
       {
         try
         {
-          WPFParameterAccess_Dispose_2();
+          WPFParameterAccess_Finalize();
         }
         finally
         {
@@ -99,7 +99,7 @@ namespace UIFrameworkServices
       severConnections();
     }
 
-    unsafe void WPFParameterAccess_Dispose_2()
+    unsafe void WPFParameterAccess_Finalize()
     {
     }
   }
