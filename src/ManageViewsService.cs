@@ -13,13 +13,13 @@ namespace UIFrameworkServices
     }
 
     /// <summary>
-    /// Walks upward through parents for child windows and through the root owner for the others,
+    /// Walks upward through parents for child windows and through owners for the others,
     /// stopping when no window comes back.
     /// </summary>
     private static unsafe HWND__ * GetTopLevelParent(HWND__ * hWnd)
     {
       const int GWL_STYLE = -16;
-      const uint GA_ROOTOWNER = 4u;
+      const uint GW_OWNER = 4u;
       const uint WS_CHILD = 1 << 30;
       HWND__ * top = hWnd;
       while (true)
@@ -32,7 +32,7 @@ namespace UIFrameworkServices
         }
         else
         {
-          newtop = GetWindow(top, GA_ROOTOWNER);
+          newtop = GetWindow(top, GW_OWNER);
         }
         if (null == newtop)
         {
