@@ -11,40 +11,35 @@ namespace UIFrameworkServices
       var windowInfo = Module1.getMainWindowInfo();
       var pDisplay = (byte*)Module1.bsy(windowInfo);
       // Any nonzero byte counts as shown, not only the value 1.
-      var bDisplay = *pDisplay != 0;
-      return bDisplay;
+      return *pDisplay != 0;
     }
 
     public unsafe static System.Boolean displaySystemNavigator()
     {
       var windowInfo = Module1.getMainWindowInfo();
       var pDisplay = (byte*)Module1.bsz(windowInfo);
-      var bDisplay = *pDisplay != 0;
-      return bDisplay;
+      return *pDisplay != 0;
     }
 
     public unsafe static System.Boolean displayPropertiesPalette()
     {
       var windowInfo = Module1.getMainWindowInfo();
       var pDisplay = (byte*)Module1.bta(windowInfo);
-      var bDisplay = *pDisplay != 0;
-      return bDisplay;
+      return *pDisplay != 0;
     }
 
     public unsafe static System.Boolean displayFabricationPartBrowser()
     {
       var windowInfo = Module1.getMainWindowInfo();
       var pDisplay = (byte*)Module1.btb(windowInfo);
-      var bDisplay = *pDisplay != 0;
-      return bDisplay;
+      return *pDisplay != 0;
     }
 
     public unsafe static System.Boolean displayPnIdModelerBrowser()
     {
       var windowInfo = Module1.getMainWindowInfo();
       var pDisplay = (byte*)Module1.btc(windowInfo);
-      var bDisplay = *pDisplay != 0;
-      return bDisplay;
+      return *pDisplay != 0;
     }
   };
 

@@ -26,7 +26,7 @@ namespace UIFrameworkServices
 
   public System.ValueType DoubleValue
   {
-    get { return (double)0.0; }
+    get { return 0.0; }
   }
 
   public override bool Enabled

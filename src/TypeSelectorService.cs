@@ -31,15 +31,13 @@ namespace UIFrameworkServices
     public static unsafe PreviewImageGenerator getImageGenerator()
     {
       var pDoc = Module1.desktopGetADocument();
-      var pGenerator = PreviewImageGenerator.getImageGenerator(new IntPtr(pDoc));
-      return pGenerator;
+      return PreviewImageGenerator.getImageGenerator(new IntPtr(pDoc));
     }
 
     public static unsafe DescriptionGenerator getDescriptionGenerator()
     {
       var pDoc = Module1.desktopGetADocument();
-      var pGenerator = DescriptionGenerator.getDescriptionGenerator(new IntPtr(pDoc));
-      return pGenerator;
+      return DescriptionGenerator.getDescriptionGenerator(new IntPtr(pDoc));
     }
 
     /// <summary>
@@ -48,8 +46,7 @@ namespace UIFrameworkServices
     public static unsafe bool getRoutingPreferenceConstraintFilterChecked()
     {
       var pOptions = Module1.getOptions();
-      var bChecked = pOptions != null && Module1.cic(pOptions);
-      return bChecked;
+      return pOptions != null && Module1.cic(pOptions);
     }
 
     /// <summary>

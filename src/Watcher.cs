@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Interop;
 using System.IO;
 using System.Windows.Threading;
-using UIFrameworkServices;
 
 namespace UIFrameworkServices
 {    
@@ -122,7 +121,7 @@ namespace UIFrameworkServices
                 object[] vxParamList = { source, e };
                 // FileSystemWatcher raises Changed on a worker thread, so the handler is
                 // marshalled to this object's dispatcher thread.
-                Dispatcher.BeginInvoke((EventFileChangedInternalDelegate)mDelegateInst, DispatcherPriority.Normal, vxParamList); 
+                Dispatcher.BeginInvoke(mDelegateInst, DispatcherPriority.Normal, vxParamList); 
             }
         }
 
