@@ -16,7 +16,6 @@ namespace UIFrameworkServices
     {
       // Only the message is carried over; the inner exception and stack of the argument are not
       // kept.
-      GC.KeepAlive(this);
     }
 
     /// <summary>Constructor</summary>

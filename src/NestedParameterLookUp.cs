@@ -39,7 +39,6 @@ namespace UIFrameworkServices
     {
       Dispose(true);
       GC.SuppressFinalize(this);
-      GC.KeepAlive(this);
     }
 
     /// <summary>
@@ -49,7 +48,6 @@ namespace UIFrameworkServices
     {
       severConnections();
       m_paramAccessors.Clear();
-      GC.KeepAlive(this);
     }
 
     unsafe void NestedParameterLookUp_Finalize()
@@ -63,7 +61,6 @@ namespace UIFrameworkServices
     public void clearAccessors()
     {
       m_paramAccessors.Clear();
-      GC.KeepAlive(this);
     }
 
     /// <summary>
@@ -73,12 +70,10 @@ namespace UIFrameworkServices
     {
       // Enumerates the values directly, so an accessor's severConnections must not add or remove
       // entries in this lookup.
-      Dictionary <string, WPFParameterAccess>.ValueCollection.Enumerator e = m_paramAccessors.Values.GetEnumerator();
-      while (e.MoveNext())
+      foreach (WPFParameterAccess access in m_paramAccessors.Values)
       {
-        e.Current.severConnections();
+        access.severConnections();
       }
-      GC.KeepAlive(this);
     }
 
     /// <summary>
@@ -96,7 +91,6 @@ namespace UIFrameworkServices
           result = new WPFParameterAccess(m_providerKey, paramIdStr);
           m_paramAccessors.Add(paramIdStr, result);
         }
-        GC.KeepAlive(this);
         return result;
       }
     }
@@ -168,7 +162,6 @@ namespace UIFrameworkServices
           result = new FakeWPFParameterAccess();
           m_paramAccessors.Add(paramIdStr, result);
         }
-        GC.KeepAlive(this);
         return result;
       }
     }

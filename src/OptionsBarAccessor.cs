@@ -41,7 +41,6 @@ namespace UIFrameworkServices
       {
         Dispose(true);
         GC.SuppressFinalize(this);
-        GC.KeepAlive(this);
       }
 
       private WPFCollectionParameterAccess m_pAccess;
@@ -141,10 +140,7 @@ namespace UIFrameworkServices
     /// </summary>
     public override void forgeConnectionsImpl()
     {
-      ParametersProviderParameterChangedNETEvent dispatcher = ParametersProviderParameterChangedNETEvent.Dispatcher;
-      ParametersProviderParameterChangedNETEvent.ParameterChangedEventHandler h = new ParametersProviderParameterChangedNETEvent.ParameterChangedEventHandler(providerParameterItemsChanged);
-      dispatcher.ParameterItemsChanged += h;
-      GC.KeepAlive(this);
+      ParametersProviderParameterChangedNETEvent.Dispatcher.ParameterItemsChanged += providerParameterItemsChanged;
     }
 
     /// <summary>
@@ -157,11 +153,8 @@ namespace UIFrameworkServices
       // Drops the selection before unhooking, so Text, ElementIdValue and IntegerValue return null
       // afterwards.
       m_current = null;
-      ParametersProviderParameterChangedNETEvent dispatcher = ParametersProviderParameterChangedNETEvent.Dispatcher;
-      ParametersProviderParameterChangedNETEvent.ParameterChangedEventHandler h = new ParametersProviderParameterChangedNETEvent.ParameterChangedEventHandler(providerParameterItemsChanged);
-      dispatcher.ParameterItemsChanged -= h;
+      ParametersProviderParameterChangedNETEvent.Dispatcher.ParameterItemsChanged -= providerParameterItemsChanged;
       m_items.severConnections();
-      GC.KeepAlive(this);
     }
 
     /// <summary>
@@ -208,8 +201,7 @@ namespace UIFrameworkServices
       {
         if (null == m_itemsView)
         {
-          WPFCollectionParameterItemCollection items = this.m_items;  // This is a bit of a trick so that the WPFCollectionParameterItemCollectionView can keep a managed refernce to it's WPFCollectionParameterItemCollection.
-          m_itemsView = new WPFCollectionParameterItemCollectionView(items);
+          m_itemsView = new WPFCollectionParameterItemCollectionView(m_items);
         }
         return m_itemsView;
       }
@@ -224,9 +216,7 @@ namespace UIFrameworkServices
     {
       get
       {
-        System.String result = m_current == null ? null : m_current.Text;
-        GC.KeepAlive(this);
-        return result;
+        return m_current == null ? null : m_current.Text;
       }
     }
 
@@ -239,9 +229,7 @@ namespace UIFrameworkServices
     {
       get
       {
-        System.ValueType result = m_current == null ? null : m_current.Value;
-        GC.KeepAlive(this);
-        return result;
+        return m_current == null ? null : m_current.Value;
       }
     }
 
@@ -258,9 +246,7 @@ namespace UIFrameworkServices
           return null;
         // Unboxes as long and then narrows to int, so the stored value must be a boxed long;
         // values outside the int range are truncated.
-        System.ValueType result = (System.ValueType) (int) (long) m_current.Value;
-        GC.KeepAlive(this);
-        return result;
+        return (int)(long)m_current.Value;
       }
 
       set
@@ -339,7 +325,6 @@ namespace UIFrameworkServices
         if (m_collection.hasNestedParameters())
           GroupDescriptions.Add(new System.Windows.Data.PropertyGroupDescription(GroupNamePropertyName));
       }
-      GC.KeepAlive(this);
     }
   }
 }

@@ -87,9 +87,6 @@ namespace UIFrameworkServices
           eventHandler(args);
         }
       }
-      // Keeps the dispatcher reachable until the handlers have returned while native code holds
-      // the event pointer.
-      GC.KeepAlive(this);
     }
 
     //

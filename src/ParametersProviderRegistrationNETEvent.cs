@@ -52,7 +52,6 @@ namespace UIFrameworkServices
         // the rest.
         handler(args);
       }
-      GC.KeepAlive(this);
     }
 
     private RegistrationChangedEventHandler m_registrationChanged = null;
@@ -67,12 +66,10 @@ namespace UIFrameworkServices
         // The combine and assign are not locked, so adds and removes from several threads can lose
         // handlers.
         m_registrationChanged = (RegistrationChangedEventHandler)System.Delegate.Combine(m_registrationChanged, value);
-        GC.KeepAlive(this);
       }
       remove
       {
         m_registrationChanged = (RegistrationChangedEventHandler)System.Delegate.Remove(m_registrationChanged, value);
-        GC.KeepAlive(this);
       }
     }
 

@@ -17,7 +17,6 @@ namespace UIFrameworkServices
       // Throws if other is null, because it is dereferenced before any check.
       if (other.nElemId == nElemId && other.sElemName == sElemName)
       {
-        GC.KeepAlive(this);
         return true;
       }
       else
@@ -45,9 +44,7 @@ namespace UIFrameworkServices
     /// </summary>
     public virtual bool satisfySearch(RecentItemData item)
     {
-      var bRes = item != null && TypeSearchTexts.satisfySearch(item.sElemName, null);
-      GC.KeepAlive(this);
-      return bRes;
+      return item != null && TypeSearchTexts.satisfySearch(item.sElemName, null);
     }
     public virtual void initExtraData() {}
   };

@@ -52,14 +52,12 @@ namespace UIFrameworkServices
     }
 
     /// <summary>
-    /// Cuts links from the nested parameters without disposing them; KeepAlive stops the item being
-    /// collected while that call runs.
+    /// Cuts links from the nested parameters without disposing them.
     /// </summary>
     public void severNestedConnections()
     {
       if (m_nestedParams != null)
         m_nestedParams.severConnections();
-      GC.KeepAlive(this);
     }
 
     public string Text
@@ -149,7 +147,6 @@ namespace UIFrameworkServices
     {
       Dispose(true);
       GC.SuppressFinalize(this);
-      GC.KeepAlive(this);
     }
 
     #endregion
@@ -213,7 +210,6 @@ namespace UIFrameworkServices
       {
         Dispose(true);
         GC.SuppressFinalize(this);
-        GC.KeepAlive(this);
       }
       #endregion
     };

@@ -49,7 +49,6 @@ namespace UIFrameworkServices
         // Clear out the accessors.
         nested.clearAccessors();
       }
-      GC.KeepAlive(this);
     }
 
     #region Properties

@@ -162,7 +162,6 @@ namespace UIFrameworkServices
     {
       Dispose(true);
       GC.SuppressFinalize(this);
-      GC.KeepAlive(this);
     }
   }
 }
