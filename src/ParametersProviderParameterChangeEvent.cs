@@ -1,9 +1,5 @@
 using System;
 
-#region Implementation backend
-using System.Windows;
-#endregion
-
 namespace UIFrameworkServices
 {
   public class ProviderParameterChangedEventArgs

@@ -61,7 +61,7 @@ namespace UIFrameworkServices
       get { return m_nestedParams; }
     }
 
-    #endregion NestedParameters
+    #endregion Properties
 
     [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
     protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
