@@ -167,8 +167,8 @@ namespace UIFrameworkServices
       ParametersProvider * pProvider = getProvider();
       if (null != pProvider)
       {
-        string pName = new string(WString_c_str(ParametersProvider_GetName(pProvider)));
-        if (string.Compare(args.ProviderId, pName) == 0)
+        string providerName = new string(WString_c_str(ParametersProvider_GetName(pProvider)));
+        if (string.Compare(args.ProviderId, providerName) == 0)
         {
           if (args.ParamId == m_paramId)
           {

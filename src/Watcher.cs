@@ -41,20 +41,20 @@ namespace UIFrameworkServices
                 {
                     // determine the local folder part (actually use the drive too) that we are trying to watch
                     string sLocalFilename = Webs.webCastws_Module2__webServiceWrapper_getLocalPath(mpWrapper);
-                    string sLocalFolderWrapper = System.IO.Path.GetDirectoryName(sLocalFilename);
+                    string sLocalFolder = System.IO.Path.GetDirectoryName(sLocalFilename);
 
                     // make sure it's a non-empty string and that the folder exists
-                    if(!(String.IsNullOrEmpty(sLocalFolderWrapper)))
+                    if(!(String.IsNullOrEmpty(sLocalFolder)))
                     {
                         // File.Exists is false for a folder, so this branch runs every time;
                         // CreateDirectory does nothing if the folder already exists.
-                        if (!System.IO.File.Exists(sLocalFolderWrapper))
+                        if (!System.IO.File.Exists(sLocalFolder))
                         {
-                            System.IO.Directory.CreateDirectory(sLocalFolderWrapper);
+                            System.IO.Directory.CreateDirectory(sLocalFolder);
                         }
 
                         mFileSystemWatcher = new FileSystemWatcher();
-                        mFileSystemWatcher.Path = sLocalFolderWrapper;
+                        mFileSystemWatcher.Path = sLocalFolder;
 
                         //
                         // Watch for only the local file we're working with 
