@@ -38,7 +38,7 @@ public unsafe class NativeModule
 
   static readonly Dictionary<string, IntPtr> s_strings = new Dictionary<string, IntPtr>();
   static readonly Dictionary<string, IntPtr> s_providers = new Dictionary<string, IntPtr>();
-  static readonly Dictionary<string, Dictionary<long, ProviderParameter>> s_parameters = new Dictionary<string, Dictionary<long, ProviderParameter>>();
+  static readonly Dictionary<IntPtr, Dictionary<long, ProviderParameter>> s_parameters = new Dictionary<IntPtr, Dictionary<long, ProviderParameter>>();
 
   /// <summary>Allocates a zeroed native T that lives as long as the host.</summary>
   public static T* alloc<T>() where T : unmanaged
@@ -64,14 +64,15 @@ public unsafe class NativeModule
   /// <summary>Registers a provider under a name, once, and returns its parameters by id to fill.</summary>
   public static Dictionary<long, ProviderParameter> registerProvider(string name)
   {
-    if (!s_providers.ContainsKey(name))
+    if (!s_providers.TryGetValue(name, out IntPtr p))
     {
-      ParametersProvider* p = alloc<ParametersProvider>();
-      p->Name = newWString(name);
-      s_providers.Add(name, (IntPtr)p);
-      s_parameters.Add(name, new Dictionary<long, ProviderParameter>());
+      ParametersProvider* provider = alloc<ParametersProvider>();
+      provider->Name = newWString(name);
+      p = (IntPtr)provider;
+      s_providers.Add(name, p);
+      s_parameters.Add(p, new Dictionary<long, ProviderParameter>());
     }
-    return s_parameters[name];
+    return s_parameters[p];
   }
 
   #endregion
@@ -161,7 +162,7 @@ public unsafe class NativeModule
 
   public static ProviderParameter ParametersProvider_getParameter(ParametersProvider* provider, long paramId)
   {
-    s_parameters[new string(provider->Name->Chars)].TryGetValue(paramId, out ProviderParameter parameter);
+    s_parameters[(IntPtr)provider].TryGetValue(paramId, out ProviderParameter parameter);
     return parameter;
   }
 
